@@ -10,9 +10,9 @@ namespace FreeDB_AX
 		/// The cast throws InvalidCastException if the object is not a connection point container.
 		/// No connection point is looked up here; that waits for the first subscription.
 		/// </summary>
-		public __cFreeDB_EventProvider(object pointerContainer)
+		public __cFreeDB_EventProvider(object connectionPointContainer)
 		{
-			m_ConnectionPointContainer = (IConnectionPointContainer) (pointerContainer);
+			m_ConnectionPointContainer = (IConnectionPointContainer) connectionPointContainer;
 		} // __cFreeDB_EventProvider
 		
 		/// <summary>
@@ -22,7 +22,7 @@ namespace FreeDB_AX
 		/// </summary>
 		private void Init()
 		{
-			IConnectionPoint pointer = null;
+			IConnectionPoint connectionPoint = null;
 			Guid id;
 			// This identifies the event interface the component raises. If the container has no
 			// point for it, FindConnectionPoint throws a COMException and no subscription is made.
@@ -44,8 +44,8 @@ namespace FreeDB_AX
 																  144,
 																  89
 															  });
-			m_ConnectionPointContainer.FindConnectionPoint(ref id, out pointer);
-			m_ConnectionPoint = (IConnectionPoint) (pointer);
+			m_ConnectionPointContainer.FindConnectionPoint(ref id, out connectionPoint);
+			m_ConnectionPoint = connectionPoint;
 			m_aEventSinkHelpers = new ArrayList();
 		} // Init
 		
