@@ -26,24 +26,7 @@ namespace FreeDB_AX
 			Guid id;
 			// This identifies the event interface the component raises. If the container has no
 			// point for it, FindConnectionPoint throws a COMException and no subscription is made.
-			id = new Guid(new byte[] {
-																  125,
-																  8,
-																  22,
-																  131,
-																  89,
-																  38,
-																  105,
-																  72,
-																  137,
-																  136,
-																  186,
-																  99,
-																  179,
-																  102,
-																  144,
-																  89
-															  });
+			id = typeof(__cFreeDB).GUID;
 			m_ConnectionPointContainer.FindConnectionPoint(ref id, out connectionPoint);
 			m_ConnectionPoint = connectionPoint;
 			m_aEventSinkHelpers = new ArrayList();
