@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 namespace FreeDB_AX
 {
-	internal sealed partial class  __cFreeDB_EventProvider
+	internal sealed partial class __cFreeDB_EventProvider
 	{
 		/// <summary>
 		/// Dispose calls this. When a connection point is held, every helper still in the list is

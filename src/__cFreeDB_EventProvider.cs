@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 namespace FreeDB_AX
 {
-	internal sealed partial class  __cFreeDB_EventProvider: __cFreeDB_Event,IDisposable
+	internal sealed partial class __cFreeDB_EventProvider: __cFreeDB_Event,IDisposable
 	{
 		/// <summary>
 		/// The cast throws InvalidCastException if the object is not a connection point container.
